@@ -38,6 +38,13 @@ public class MenuTests : HostTest
 		manager.Reset ();
 		Assert.Equal (0, manager.Get<SoloGameModel> ().score);
 		Assert.Null (manager.Get<GameModel> ().teams);
+		GameObject again = new GameObject ("GameManager");
+		again.SetActive (false);
+		again.AddComponent<GameManager> ();
+		again.AddComponent<GameModel> ();
+		again.SetActive (true);
+		Assert.True (again == null);
+		Assert.Same (manager, GameManager.Instance);
 	}
 
 	[Fact]

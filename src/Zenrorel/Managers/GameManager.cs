@@ -41,6 +41,14 @@ namespace Zenrorel.Managers
 
         void Awake()
         {
+            // A second load of the launch scene brings a copy: the kept manager stays, the copy goes.
+            if( instance != null && instance != this )
+            {
+                Destroy( gameObject );
+                return;
+            }
+
+            instance = this;
             // The manager and its models persist across scene loads.
             DontDestroyOnLoad( gameObject );
             modelsDictionary = new Dictionary<Type, BaseModel>();
@@ -80,6 +88,12 @@ namespace Zenrorel.Managers
 
         public void Reset()
         {
+            // The editor sends Reset before Awake has made the dictionary: nothing to reset then.
+            if( modelsDictionary == null )
+            {
+                return;
+            }
+
             foreach( var pair in Instance.modelsDictionary )
             {
                 pair.Value.ResetModel();
