@@ -49,18 +49,18 @@ public class TrueOrFalseQuestionBehaviour : Zenrorel.View.BaseGameView
 		// Old tweens are killed first so the zero-duration resets below aren't overridden by a
 		// previous round.
 		this.StopTimer();
-		this.man.DOLocalMoveX(3f, 0f, false);
+		this.man.DOLocalMoveX(3f, 0f);
 		this.progressBar.DOScaleX(1f, 0f);
 		this.SetQuestion();
 		this.teamSprite.SetSprite(this.gameModel.GetCurrentTeam().iconName);
 		this.timer = GameManager.Instance.Get<ConfigsModel>().Configs._multiplechoicequestionsdefaulttime;
-		this.progressBar.DOScaleX(73.5f, (float)this.timer).SetEase(Ease.Linear);
+		this.progressBar.DOScaleX(73.5f, this.timer).SetEase(Ease.Linear);
 		// The 0.8 s delay makes this tween, and so OnTimerComplete, finish 0.8 s after the bar
 		// tween. The bang and cannon sound fire only once the delay has passed.
-		this.man.DOLocalMoveX(72f, (float)this.timer, false).SetEase(Ease.Linear).OnComplete(new TweenCallback(this.OnTimerComplete)).SetDelay(0.8f).OnStart(delegate()
+		this.man.DOLocalMoveX(72f, this.timer).SetEase(Ease.Linear).OnComplete(this.OnTimerComplete).SetDelay(0.8f).OnStart(() =>
 		{
 			this.bang.SetActive(true);
-			MasterAudio.PlaySound("SFX_CANON_TIR", 1f, null, 0f, null, false, false);
+			MasterAudio.PlaySound("SFX_CANON_TIR");
 		});
 		this.score = 0;
 		this.scoreLabel.text = this.score.ToString();
@@ -71,8 +71,8 @@ public class TrueOrFalseQuestionBehaviour : Zenrorel.View.BaseGameView
 
 	private void LastSeconds()
 	{
-		MasterAudio.PlaySound("SFX_TIMER_ALERT", 1f, null, 0f, null, false, false);
-		DOTween.To(() => this.progressBar.GetComponent<tk2dSlicedSprite>().color, delegate(Color color)
+		MasterAudio.PlaySound("SFX_TIMER_ALERT");
+		DOTween.To(() => this.progressBar.GetComponent<tk2dSlicedSprite>().color, (color) =>
 		{
 			this.progressBar.GetComponent<tk2dSlicedSprite>().color = color;
 		}, new Color(243f / 255f, 80f / 255f, 0f), 3f);
@@ -83,7 +83,7 @@ public class TrueOrFalseQuestionBehaviour : Zenrorel.View.BaseGameView
 		base.Show();
 		if (!this.IsStandAloneMode)
 		{
-			MasterAudio.FadePlaylistToVolume(1f, 2f);
+			MasterAudio.FadePlaylistToVolume(1f, GameManager.DEFAULT_MUSIC_FADE_TIME);
 			MasterAudio.TriggerPlaylistClip("Bombardement_WEB_v01");
 		}
 	}
@@ -118,14 +118,14 @@ public class TrueOrFalseQuestionBehaviour : Zenrorel.View.BaseGameView
 		// Cancelling the pending SetQuestion and unsubscribing keeps questions and answers from
 		// arriving after time is up.
 		base.CancelInvoke("SetQuestion");
-		this.answerOne.OnClick -= new Action(this.OnOneClicked);
-		this.answerTwo.OnClick -= new Action(this.OnTwoClicked);
+		this.answerOne.OnClick -= this.OnOneClicked;
+		this.answerTwo.OnClick -= this.OnTwoClicked;
 		if (!this.IsStandAloneMode)
 		{
 			this.man.gameObject.SetActive(false);
 			this.boum.SetActive(true);
 		}
-		MasterAudio.PlaySound("SFX_CANON_IMPACT", 1f, null, 0f, null, false, false);
+		MasterAudio.PlaySound("SFX_CANON_IMPACT");
 		this.StopTimer();
 		this.EndRound();
 	}
@@ -142,17 +142,12 @@ public class TrueOrFalseQuestionBehaviour : Zenrorel.View.BaseGameView
 
 	private void ValidateAnswer(QuestionButton button)
 	{
-		Debug.Log(string.Concat(new object[]
-		{
-			this,
-			" ValidateAnswer: ",
-			button.value
-		}));
+		Debug.Log(this + " ValidateAnswer: " + button.value);
 		this.isRightAnswer = false;
 		// Unsubscribing right away means a second click can't score again while the highlight
 		// shows.
-		this.answerOne.OnClick -= new Action(this.OnOneClicked);
-		this.answerTwo.OnClick -= new Action(this.OnTwoClicked);
+		this.answerOne.OnClick -= this.OnOneClicked;
+		this.answerTwo.OnClick -= this.OnTwoClicked;
 		if (this.question == null)
 		{
 			return;
@@ -191,8 +186,8 @@ public class TrueOrFalseQuestionBehaviour : Zenrorel.View.BaseGameView
 
 	private void StopTimer()
 	{
-		DOTween.Kill(this.progressBar, false);
-		DOTween.Kill(this.man, false);
+		DOTween.Kill(this.progressBar);
+		DOTween.Kill(this.man);
 	}
 
 	private void SetQuestion()
@@ -206,10 +201,10 @@ public class TrueOrFalseQuestionBehaviour : Zenrorel.View.BaseGameView
 		this.answerTwo.Text = Language.Get("BCC_GENERAL_BUTTON_18");
 		// Removing before adding keeps each handler subscribed exactly once across repeated
 		// SetQuestion calls.
-		this.answerOne.OnClick -= new Action(this.OnOneClicked);
-		this.answerTwo.OnClick -= new Action(this.OnTwoClicked);
-		this.answerOne.OnClick += new Action(this.OnOneClicked);
-		this.answerTwo.OnClick += new Action(this.OnTwoClicked);
+		this.answerOne.OnClick -= this.OnOneClicked;
+		this.answerTwo.OnClick -= this.OnTwoClicked;
+		this.answerOne.OnClick += this.OnOneClicked;
+		this.answerTwo.OnClick += this.OnTwoClicked;
 		this.answerOne.gameObject.SetActive(true);
 		this.answerTwo.gameObject.SetActive(true);
 		this.questionLabel.transform.DOScale(this.questionLabel.transform.localScale * 1.3f, 0.1f).SetLoops(2, LoopType.Yoyo);

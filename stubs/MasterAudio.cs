@@ -13,11 +13,6 @@ public static class MasterAudio
 		Engine.Print ("sound " + sType);
 	}
 
-	public static void PlaySound (string sType, float volumePercentage, float? pitch, float delaySoundTime, string variationName, bool isChaining, bool isSingleSubscribedPlay)
-	{
-		PlaySound (sType);
-	}
-
 	public static void SetBusVolumeByName (string busName, float newVolume)
 	{
 		buses[busName] = newVolume;

@@ -267,7 +267,7 @@ namespace Zenrorel.Managers
             bombing.gameObject.SetActive( true );
             bombing.DOScale( Vector3.one, 0.5f ).SetEase( Ease.InOutElastic ).OnComplete( BombingTransitionComplete );
             bombing.DOShakePosition( 0.5f, 2f, 20, 90.0f, false );
-            MasterAudio.PlaySound( "STG_BAND", 1f, null, 0f, null, false, false);
+            MasterAudio.PlaySound( "STG_BAND" );
 
         }
         void BombingTransitionComplete()
