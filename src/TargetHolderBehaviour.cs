@@ -34,7 +34,7 @@ public class TargetHolderBehaviour : MonoBehaviour
         this.vo = vo;
         // The prefab list is indexed by type minus one, so type 1 maps to targets[0]; type must be
         // between 1 and targets.Count.
-        target = (GameObject)Instantiate( targets[(int)vo.type - 1] );
+        target = (GameObject)Instantiate( targets[vo.type - 1] );
         target.transform.parent = targetAnchor;
         target.transform.localScale = Vector3.one;
         target.transform.localPosition = Vector3.zero;
@@ -50,9 +50,8 @@ public class TargetHolderBehaviour : MonoBehaviour
         // A zero-length tween snaps the scale to zero so the grow tween always starts from
         // nothing.
         transform.DOScale( Vector3.zero, 0 );
-        var size = vo.size;
 
-        transform.DOScale( Vector3.one * size, vo.scaleTime ).OnComplete( OnShowComplete );
+        transform.DOScale( Vector3.one * vo.size, vo.scaleTime ).OnComplete( OnShowComplete );
     }
 
     void OnShowComplete()
